@@ -1,0 +1,36 @@
+using System;
+using System.Windows.Forms;
+using Cyotek.ApplicationServices;
+using Cyotek.ApplicationServices.Windows.Forms;
+
+namespace Cyotek.GifAnimator.Extensions.EffectBuilder.Client
+{
+  internal static class Startup
+  {
+    [STAThread]
+    private static void Main()
+    {
+      ApplicationEnvironment.InstallNativeSearchDirectory();
+
+      #region
+
+      string path;
+
+      #endregion
+
+      path = @"resources/ifxbuild.exe";
+
+      #region
+
+      SimpleApplicationRunner runner;
+
+      #endregion
+
+      runner = new SimpleApplicationRunner();
+
+      runner.ResolvePaths.Add(@"plugins");
+
+      runner.Run(path);
+    }
+  }
+}
