@@ -86,7 +86,7 @@ namespace Cyotek.GifAnimator.CommandLineClient
       {
         if (this._processor.ConfirmOverwrite)
         {
-          result = base.Confirm($@"Overwrite '{Path.GetFileName(fileName)}'");
+          result = !base.Confirm($@"Overwrite '{Path.GetFileName(fileName)}'");
         }
       }
 
