@@ -89,7 +89,6 @@ namespace Cyotek.GifAnimator.ApplicationServices
       int last;
 
       last = this._fileNames.Count - 1;
-      e = new ExportAnimationCancelEventArgs { FileName = this._fileNames[last] };
 
       if (this._exportFrames)
       {
@@ -115,6 +114,7 @@ namespace Cyotek.GifAnimator.ApplicationServices
         return;
       }
 
+      e = new ExportAnimationCancelEventArgs { FileName = this._fileNames[last] };
       this.ExportingAnimation?.Invoke(this, e);
 
       if (!e.Cancel)
