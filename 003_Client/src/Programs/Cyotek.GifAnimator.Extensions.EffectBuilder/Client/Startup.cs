@@ -12,19 +12,11 @@ namespace Cyotek.GifAnimator.Extensions.EffectBuilder.Client
     {
       ApplicationEnvironment.InstallNativeSearchDirectory();
 
-      #region
-
       string path;
-
-      #endregion
 
       path = @"resources/ifxbuild.exe";
 
-      #region
-
       SimpleApplicationRunner runner;
-
-      #endregion
 
       runner = new SimpleApplicationRunner();
 
